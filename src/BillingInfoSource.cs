@@ -1,0 +1,7 @@
+namespace WeighbridgeModule.Model
+{
+    public enum BillingInfoSource
+    {
+        Ticket
+    }
+}

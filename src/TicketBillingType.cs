@@ -1,0 +1,9 @@
+namespace WeighbridgeModule.Model
+{
+    public enum TicketBillingType
+    {
+        Quantity,
+        Volume,
+        Weight
+    }
+}

@@ -1,0 +1,6 @@
+namespace WeighbridgeModule.Model
+{
+    enum VendorClassification
+    {
+    }
+}
