@@ -30,8 +30,8 @@ namespace WeighbridgeModule.Server
         public List<Customer> FindCustomers(decimal number, string name, string address)
         {
             return ReadCustomers().FindAll(e => (number == 0 || e.CustomerNumber == number)
-                && (e.Name ?? "").Contains(name ?? "", StringComparison.OrdinalIgnoreCase)
-                && (e.AddressLine1 ?? "").Contains(address ?? "", StringComparison.OrdinalIgnoreCase));
+                && (e.Name ?? "").Contains(name, StringComparison.OrdinalIgnoreCase)
+                && (e.AddressLine1 ?? "").Contains(address, StringComparison.OrdinalIgnoreCase));
         }
 
         public List<Customer> FindCustomers(List<decimal> numbers)
