@@ -174,7 +174,7 @@ namespace WeighbridgeModule.Model
                     if (Test(total, qty))
                         yes++;
                 }
-            Console.WriteLine("------ {0} of {1} passed ({2:P})", yes, cnt, (decimal)yes / (decimal)cnt);
+            Console.WriteLine("------ {0} of {1} passed ({2:P})", yes, cnt, (decimal)yes / cnt);
         }
 
         private static decimal GetUnitPriceExcTaxFromTotalIncTax(decimal totalInc, decimal qty)
