@@ -157,17 +157,17 @@ namespace WeighbridgeModule.Model
             int cnt = 0, yes = 0;
             var min = new decimal(50);
             var max = new decimal(2100);
-            var maxStep = new decimal(1);
+            var totalStep = new decimal(1);
             var min2 = new decimal(50);
             var max2 = new decimal(2000);
-            var minStep2 = new decimal(1);
+            var qtyStep = new decimal(1);
 
-            var maxStep2 = 1;
-            for (var total = min; total <= max; total += maxStep)
+            var minUnitPrice = 1;
+            for (var total = min; total <= max; total += totalStep)
                 for (var qty = min2; qty <= max2; )
                 {
-                    qty += minStep2;
-                    if (maxStep2 * qty > total)
+                    qty += qtyStep;
+                    if (minUnitPrice * qty > total)
                         break; // each itm >= $1
 
                     cnt++;
