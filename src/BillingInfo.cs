@@ -212,8 +212,8 @@ namespace WeighbridgeModule.Model
         /// </summary>
         public static decimal RoundMoneyToCeiling(decimal amount, int dec = 4)
         {
-            decimal epsilon = Convert.ToDecimal(Math.Pow(10, dec));
-            return decimal.Ceiling(amount * epsilon) / epsilon;
+            decimal scale = Convert.ToDecimal(Math.Pow(10, dec));
+            return decimal.Ceiling(amount * scale) / scale;
         }
 
         /// <summary>
@@ -221,8 +221,8 @@ namespace WeighbridgeModule.Model
         /// </summary>
         public static decimal RoundMoneyToFloor(decimal amount, int dec = 4)
         {
-            decimal epsilon = Convert.ToDecimal(Math.Pow(10, dec));
-            return decimal.Floor(amount * epsilon) / epsilon;
+            decimal scale = Convert.ToDecimal(Math.Pow(10, dec));
+            return decimal.Floor(amount * scale) / scale;
         }
     }
 }
